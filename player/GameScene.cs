@@ -16,6 +16,7 @@ public class GameScene
 
     public bool isQuit;
     public readonly Transform itsTerminals;
+    public readonly GameScoreManager itsScoreManager;
     private readonly Dictionary<string, Selectable> itsControls = new Dictionary<string, Selectable>();
     private readonly Camera itsCamera;
     private readonly AudioSource itsAudio;
@@ -97,7 +98,7 @@ public class GameScene
 
         GameObject theUi = Make("GameUi", theRoot);
         theUi.AddComponent<UiSpriteSetup>();
-        GameScoreManager theScore = theUi.AddComponent<GameScoreManager>();
+        GameScoreManager theScore = itsScoreManager = theUi.AddComponent<GameScoreManager>();
         UiButtonSwitcher theStart = MakeButton("start", "StartButton", theUi, false, theMaster.CommandStart);
         UiButtonSwitcher thePrefsButton = MakeButton("prefs", "PrefsButton", theUi, false, theMaster.CommandPrefs);
         UiButtonSwitcher theHelpButton = MakeButton("help", "HelpButton", theUi, false, theMaster.CommandHelp);

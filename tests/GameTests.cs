@@ -46,16 +46,14 @@ public class GameTests : IDisposable
     {
         theScene.Command("start");
         string theScreen = theScene.Screen();
-        while (0 < OpenTerminals(theScene))
+        for (int theMove = 0; theMove < 32 && 0 < OpenTerminals(theScene); theMove++)
         {
             int theTerminal = Enumerable.Range(0, 32).First(i => theScene.itsTerminals.GetChild(i).GetComponent<GameTerminalController>().RefOpen());
             theScene.Command("click " + theTerminal, false);
-            do
+            for (int theFrame = 0; theFrame < 60 * 300 && Spot(theScreen = theScene.Screen(), 0, 0) != '@'; theFrame++)
             {
                 EngineHost.RunFrame();
-                theScreen = theScene.Screen();
             }
-            while (Spot(theScreen, 0, 0) != '@');
         }
         theScene.RunUntilQuiet();
         return theScreen.Split("Score [")[1].Substring(0, 5);

@@ -12,7 +12,7 @@ using UnityEngine.UI;
 
 public class GameScene
 {
-    public static readonly Vector2[] itsScreenSizes = { new Vector2(640f, 480f), new Vector2(960f, 720f), new Vector2(1280f, 960f) };
+    private static readonly Vector2[] itsScreenSizes = { new Vector2(640f, 480f), new Vector2(960f, 720f), new Vector2(1280f, 960f) };
 
     public bool isQuit;
     public readonly Transform itsTerminals;

@@ -263,7 +263,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour theBehaviour in Live().Where(b => b.isStarted))
             {
-                if (theBehaviour.enabled && !theBehaviour.isDestroyed)
+                if (theBehaviour.enabled && theBehaviour.gameObject.activeInHierarchy)
                 {
                     Call(theBehaviour, "Update");
                 }

@@ -59,6 +59,17 @@ public class GameTests : IDisposable
         return theScreen.Split("Score [")[1].Substring(0, 5);
     }
 
+    // Eight 17-bit values written over 17 bytes that start as theFill
+    private static byte[] Pack(byte theFill, params int[] theValues)
+    {
+        byte[] theBytes = Enumerable.Repeat(theFill, 17).ToArray();
+        for (int i = 0; i < 8; i++)
+        {
+            BitArrayUtil.SetInt(theBytes, i * 17, 17, theValues[i]);
+        }
+        return theBytes;
+    }
+
     [Fact]
     public void OpeningShowsTitleRecordsAndEnabledButtons()
     {
@@ -181,13 +192,7 @@ public class GameTests : IDisposable
     [InlineData(50, "  7 [   80]\n  C [   50] <")]
     public void ScoreRanksAgainstTheRecords(int theScore, string theTable)
     {
-        byte[] theRecords = new byte[17];
-        int[] theValues = { 300, 200, 150, 120, 100, 90, 80, 70 };
-        for (int i = 0; i < 8; i++)
-        {
-            BitArrayUtil.SetInt(theRecords, i * 17, 17, theValues[i]);
-        }
-        File.WriteAllBytes(Path.Combine(itsFolder, "UserData.bin"), theRecords);
+        File.WriteAllBytes(Path.Combine(itsFolder, "UserData.bin"), Pack(0, 300, 200, 150, 120, 100, 90, 80, 70));
         GameScene theScene = Launch();
         theScene.itsScoreManager.GameStart();
         theScene.itsScoreManager.MoveStart();
@@ -202,12 +207,8 @@ public class GameTests : IDisposable
     [Fact]
     public void BitArrayPacksEightValuesIn17Bytes()
     {
-        byte[] theBytes = Enumerable.Repeat((byte)0xFF, 17).ToArray();
         int[] theValues = { 99999, 0, 1, 65536, 12345, 99998, 131071, 77 };
-        for (int i = 0; i < 8; i++)
-        {
-            BitArrayUtil.SetInt(theBytes, i * 17, 17, theValues[i]);
-        }
+        byte[] theBytes = Pack(0xFF, theValues);
         Assert.Equal(theValues, Enumerable.Range(0, 8).Select(i => BitArrayUtil.GetInt(theBytes, i * 17, 17)));
     }
 

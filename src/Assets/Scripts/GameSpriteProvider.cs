@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class GameSpriteProvider : MonoBehaviour
@@ -25,20 +24,20 @@ public class GameSpriteProvider : MonoBehaviour
 
         for (int i = 0; i < 16; i++)
         {
-            Rect theRect = new Rect(3 + (85 * (i % 6)), 428 - (85 * Convert.ToInt32(Math.Floor((decimal)(i / 6)))), 80f, 80f);
+            Rect theRect = new Rect(3 + (85 * (i % 6)), 428 - (85 * (i / 6)), 80f, 80f);
             itsTerminalNumber[i] = Sprite.Create(itsBaseTexture, theRect, thePivot, theDPI1, 0, theMeshType);
         }
 
         Vector4 theBorder = new Vector4(4f, 4f, 4f, 4f);
         for (int i = 0; i < 9; i++)
         {
-            Rect theRect = new Rect(173 + (20 * (i % 3)), 233 - (20 * Convert.ToInt32(Math.Floor((decimal)(i / 3)))), 20f, 20f);
+            Rect theRect = new Rect(173 + (20 * (i % 3)), 233 - (20 * (i / 3)), 20f, 20f);
             itsFrame[i] = Sprite.Create(itsBaseTexture, theRect, thePivot, theDPI1, 0, theMeshType, theBorder);
         }
 
         for (int i = 0; i < 16; i++)
         {
-            Rect theRect = new Rect(258 + (64 * Convert.ToInt32(Math.Floor((decimal)(i / 4)))), 194 - (64 * (i % 4)), 60f, 60f);
+            Rect theRect = new Rect(258 + (64 * (i / 4)), 194 - (64 * (i % 4)), 60f, 60f);
             itsButtons[i] = Sprite.Create(itsBaseTexture, theRect, thePivot, theDPI2, 0, theMeshType);
         }
 

@@ -18,45 +18,45 @@ public class GameSpriteProvider : MonoBehaviour
     void Awake()
     {
         Vector2 thePivot = new Vector2(0.5f, 0.5f);
-        float theDPI1 = 80f;
-        float theDPI2 = 100f;
+        float theFieldDPI = 80f;
+        float theUiDPI = 100f;
         SpriteMeshType theMeshType = SpriteMeshType.FullRect;
 
         for (int i = 0; i < 16; i++)
         {
             Rect theRect = new Rect(3 + (85 * (i % 6)), 428 - (85 * (i / 6)), 80f, 80f);
-            itsTerminalNumber[i] = Sprite.Create(itsBaseTexture, theRect, thePivot, theDPI1, 0, theMeshType);
+            itsTerminalNumber[i] = Sprite.Create(itsBaseTexture, theRect, thePivot, theFieldDPI, 0, theMeshType);
         }
 
         Vector4 theBorder = new Vector4(4f, 4f, 4f, 4f);
         for (int i = 0; i < 9; i++)
         {
             Rect theRect = new Rect(173 + (20 * (i % 3)), 233 - (20 * (i / 3)), 20f, 20f);
-            itsFrame[i] = Sprite.Create(itsBaseTexture, theRect, thePivot, theDPI1, 0, theMeshType, theBorder);
+            itsFrame[i] = Sprite.Create(itsBaseTexture, theRect, thePivot, theFieldDPI, 0, theMeshType, theBorder);
         }
 
         for (int i = 0; i < 16; i++)
         {
             Rect theRect = new Rect(258 + (64 * (i / 4)), 194 - (64 * (i % 4)), 60f, 60f);
-            itsButtons[i] = Sprite.Create(itsBaseTexture, theRect, thePivot, theDPI2, 0, theMeshType);
+            itsButtons[i] = Sprite.Create(itsBaseTexture, theRect, thePivot, theUiDPI, 0, theMeshType);
         }
 
         for (int i = 0; i < 12; i++)
         {
             Rect theRect = new Rect(1 + (20 * i), 1, 18, 28f);
-            itsDigits[i] = Sprite.Create(itsBaseTexture, theRect, thePivot, theDPI2, 0, theMeshType);
+            itsDigits[i] = Sprite.Create(itsBaseTexture, theRect, thePivot, theUiDPI, 0, theMeshType);
         }
 
-        itsScoreLabel[0] = Sprite.Create(itsBaseTexture, new Rect(1, 31, 58, 28), thePivot, theDPI2, 0, theMeshType);
-        itsScoreLabel[1] = Sprite.Create(itsBaseTexture, new Rect(61, 31, 28, 28), thePivot, theDPI2, 0, theMeshType);
-        itsScoreLabel[2] = Sprite.Create(itsBaseTexture, new Rect(91, 31, 138, 28), thePivot, theDPI2, 0, theMeshType);
-        itsScoreLabel[3] = Sprite.Create(itsBaseTexture, new Rect(171, 61, 58, 28), thePivot, theDPI2, 0, theMeshType);
+        itsScoreLabel[0] = Sprite.Create(itsBaseTexture, new Rect(1, 31, 58, 28), thePivot, theUiDPI, 0, theMeshType);
+        itsScoreLabel[1] = Sprite.Create(itsBaseTexture, new Rect(61, 31, 28, 28), thePivot, theUiDPI, 0, theMeshType);
+        itsScoreLabel[2] = Sprite.Create(itsBaseTexture, new Rect(91, 31, 138, 28), thePivot, theUiDPI, 0, theMeshType);
+        itsScoreLabel[3] = Sprite.Create(itsBaseTexture, new Rect(171, 61, 58, 28), thePivot, theUiDPI, 0, theMeshType);
 
-        itsTerminalBox = Sprite.Create(itsBaseTexture, new Rect(343f, 258f, 80f, 80f), thePivot, theDPI1, 0, theMeshType);
-        itsPlane = Sprite.Create(itsBaseTexture, new Rect(428f, 258f, 80f, 80f), thePivot, theDPI1, 0, theMeshType);
-        itsArrow = Sprite.Create(itsBaseTexture, new Rect(3f, 173f, 80f, 80f), thePivot, theDPI1, 0, theMeshType);
-        itsBall = Sprite.Create(itsBaseTexture, new Rect(88f, 173f, 80f, 80f), thePivot, theDPI1, 0, theMeshType);
-        itsTitle = Sprite.Create(itsBaseTexture, new Rect(3f, 88f, 156f, 80f), thePivot, theDPI1, 0, theMeshType);
+        itsTerminalBox = Sprite.Create(itsBaseTexture, new Rect(343f, 258f, 80f, 80f), thePivot, theFieldDPI, 0, theMeshType);
+        itsPlane = Sprite.Create(itsBaseTexture, new Rect(428f, 258f, 80f, 80f), thePivot, theFieldDPI, 0, theMeshType);
+        itsArrow = Sprite.Create(itsBaseTexture, new Rect(3f, 173f, 80f, 80f), thePivot, theFieldDPI, 0, theMeshType);
+        itsBall = Sprite.Create(itsBaseTexture, new Rect(88f, 173f, 80f, 80f), thePivot, theFieldDPI, 0, theMeshType);
+        itsTitle = Sprite.Create(itsBaseTexture, new Rect(3f, 88f, 156f, 80f), thePivot, theFieldDPI, 0, theMeshType);
     }
 
     public static Sprite[] GetTerminalNumber()

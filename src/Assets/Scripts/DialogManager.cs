@@ -109,13 +109,13 @@ public class DialogManager : MonoBehaviour
         itsDialogClosedSignal();
     }
     // デリゲートの初期化
-    public void SetDelegate1(Action theOpenSignal, Action theCloseSignal)
+    public void SetContentDelegate(Action theOpenSignal, Action theCloseSignal)
     {
         itsOpenDialogSignal = theOpenSignal;
         itsCloseDialogSignal = theCloseSignal;
     }
     // デリゲートの初期化
-    public void SetDelegate2(Action theClosedSignal)
+    public void SetClosedDelegate(Action theClosedSignal)
     {
         itsDialogClosedSignal = theClosedSignal;
     }

@@ -11,7 +11,7 @@ public class HelpManager : MonoBehaviour
 
     void Awake()
     {
-        gameObject.GetComponent<DialogManager>().SetDelegate1(OpenHelp, CloseHelp);
+        gameObject.GetComponent<DialogManager>().SetContentDelegate(OpenHelp, CloseHelp);
     }
     // ページリンク
     public void MovePage(int thePage)

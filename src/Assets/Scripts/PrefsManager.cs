@@ -8,7 +8,7 @@ public class PrefsManager : MonoBehaviour
 
     void Awake()
     {
-        gameObject.GetComponent<DialogManager>().SetDelegate1(OpenPrefs, ClosePrefs);
+        gameObject.GetComponent<DialogManager>().SetContentDelegate(OpenPrefs, ClosePrefs);
         itsMoveSpeedSelector = gameObject.GetComponent<MoveSpeedSelector>();
         itsAudioVolumeSetting = gameObject.GetComponent<AudioVolumeSettingSd>();
         itsScreenSizeSelector = gameObject.GetComponent<ScreenSizeSelectorTg>();

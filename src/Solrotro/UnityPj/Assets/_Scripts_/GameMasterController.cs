@@ -41,8 +41,8 @@ public class GameMasterController : MonoBehaviour {
   void Awake() {
     itsGameField.SetDelegate(GameEnded);
 
-    itsPrefsDialog.SetDelegate2(DialogClosed);
-    itsHelpDialog .SetDelegate2(DialogClosed);
+    itsPrefsDialog.SetClosedDelegate(DialogClosed);
+    itsHelpDialog .SetClosedDelegate(DialogClosed);
 
     itsOpeningFader.SetDelegate (OpeningFaderStarted, OpeningFaderClosed);
 }

@@ -10,7 +10,6 @@ public class PrefsUiSetup : MonoBehaviour
         Sprite[] theSrUiSlider = DialogSpriteProvider.GetUiSlider();
         Sprite[] theSrPrefsLabel = DialogSpriteProvider.GetPrefsLabel();
         Sprite theSrFrame = DialogSpriteProvider.GetFrame();
-        Sprite theSrLine = DialogSpriteProvider.GetLine();
         Sprite theSrPlane = DialogSpriteProvider.GetPlane();
         Sprite theSrHelp = HelpSpriteProvider.GetPrefsHelp();
         Transform theBranch = transform.Find("PrefsCanvas").Find("PrefsPanel");
